@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class ScoreCounter  : MonoBehaviour  {
+
+    static float startTime;
+
+    public static float highestScore =0 ;
+
+    public static float seconds ;
+   public  static int minutes ;
+
+
+    /// <summary>
+    /// startTime is static, so the last ScoreCounter to start sets the timer base.
+    /// </summary>
+    void Start()
+    {
+        startTime = Time.time;
+    }
+
+    void Update()
+    {
+        highestScore = -(startTime - Time.time);
+
+        // Ceil makes any partial second count as a full one. At 60, minutes rolls over and the
+        // base resets.
+        seconds = Mathf.Ceil(highestScore);
+
+        if (seconds == 60)
+        {
+            resetTime();
+            Debug.Log("......................."+minutes);
+            minutes++;
+            seconds = 00;
+        }
+    }
+
+    public static void resetTime()
+    {
+        startTime = Time.time;
+        seconds = 00;
+    }
+
+    public static void saveScore()
+    {
+        string score_2 ;
+        // Time is stored as the float minutes.seconds. Example: 2 minutes 5 seconds parses to 2.5,
+        // which ranks ties oddly.
+        score_2 =( minutes + " : " + seconds);
+
+
+        // A stored 0 means no record yet. Otherwise the value is overwritten only by a smaller,
+        // faster time.
+        if (PlayerPrefs.GetFloat("Level "+Application.loadedLevel) == 0)
+        {
+            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", ".")));                       
+            PlayerPrefs.Save();
+        }
+        else if (PlayerPrefs.GetFloat("Level " + Application.loadedLevel) > float.Parse(score_2.Replace(" : ", ".")))
+        {
+            PlayerPrefs.DeleteKey("Level " + Application.loadedLevel);
+            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", ".")));
+            
+            PlayerPrefs.Save();
+        }
+
+    }
+
+}
