@@ -13,7 +13,7 @@ public class FollowObject : MonoBehaviour
     public float rotation;
     public float heightOfcamera = 5;
 
-    public static float height=5f;
+    public float height=5f;
    
     void LateUpdate()
     {

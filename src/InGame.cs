@@ -23,7 +23,7 @@ public class InGame : MonoBehaviour {
 	/// chosen view survives a level reload and Start reapplies it.
 	/// </summary>
 	public static int On;
-	CarSmoothFollow carfollow;
+	FollowObject carfollow;
 	public GameObject LifeParticle;
 	public GameObject QuickRepairObject;
 	public GameObject WeatherButton;
@@ -65,8 +65,8 @@ public class InGame : MonoBehaviour {
 	void SetcameraAngle()
 	{
 		if(On==1){
-			GameObject.Find ("Camera").GetComponent<OrbitCamera> ().enabled = false;
-			GameObject.Find ("Camera").GetComponent<CarSmoothFollow> ().enabled = true;
+			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = false;
+			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			switch (Application.loadedLevel-1) {
 			case 1:
 				carfollow.distance=9;
@@ -216,8 +216,8 @@ public class InGame : MonoBehaviour {
 			}
 		}
 		else if(On == 2){
-			GameObject.Find ("Camera").GetComponent<OrbitCamera> ().enabled = false;
-			GameObject.Find ("Camera").GetComponent<CarSmoothFollow> ().enabled = true;
+			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = false;
+			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			
 			switch (Application.loadedLevel-1) {
 			case 1:
@@ -362,8 +362,8 @@ public class InGame : MonoBehaviour {
 			}
 		}
 		else if(On==0){
-			GameObject.Find ("Camera").GetComponent<CarSmoothFollow> ().enabled = false;
-			GameObject.Find ("Camera").GetComponent<OrbitCamera> ().enabled = true;
+			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = false;
+			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = true;
 			// Keeps On at 0. Any value other than 0, 1 or 2 matches no branch and leaves the
 			// camera components unchanged.
 			On=0;
@@ -462,7 +462,7 @@ public class InGame : MonoBehaviour {
 		// all toggle it.
 		Controls=GameObject.Find("Controls");
 		GameObject c=GameObject.Find("Camera");
-		carfollow=c.GetComponent<CarSmoothFollow>();
+		carfollow=c.GetComponent<FollowObject>();
 		// Must come after carfollow is assigned, because SetcameraAngle writes to it.
 		SetcameraAngle ();
 		// Only 5+ and exactly 3 lives are drawn here. Any other count leaves the icons as the
@@ -837,8 +837,8 @@ public class InGame : MonoBehaviour {
 				carfollow.height=4;
 				break;
 			}
-			GameObject.Find ("Camera").GetComponent<OrbitCamera> ().enabled = false;
-			GameObject.Find ("Camera").GetComponent<CarSmoothFollow> ().enabled = true;
+			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = false;
+			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			
 		}
 		else if(On == 2){
@@ -984,13 +984,13 @@ public class InGame : MonoBehaviour {
 				carfollow.height=20;
 				break;
 			}	
-			GameObject.Find ("Camera").GetComponent<OrbitCamera> ().enabled = false;
-			GameObject.Find ("Camera").GetComponent<CarSmoothFollow> ().enabled = true;
+			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = false;
+			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			
 		}
 		else if(On == 3){
-			GameObject.Find ("Camera").GetComponent<CarSmoothFollow> ().enabled = false;
-			GameObject.Find ("Camera").GetComponent<OrbitCamera> ().enabled = true;
+			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = false;
+			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = true;
 			On=0;
 		}
 	}
