@@ -493,9 +493,8 @@ public class InGame : MonoBehaviour {
 	}
 	void Update()
 	{
-		// GetKey is true on every frame the key is held, so holding A cycles the view once per
-		// frame.
-		if (Input.GetKey (KeyCode.A)) {
+		// GetKeyDown is true only in the frame A goes down, so each press steps the view once.
+		if (Input.GetKeyDown (KeyCode.A)) {
 			CameraAction ();
 		}
 
