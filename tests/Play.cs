@@ -1,0 +1,31 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh at scene 0 through example's scenes and plays commands on it.
+/// </summary>
+public abstract class Play
+{
+    protected Play()
+    {
+        Game.Boot();
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (var command in commands)
+            Game.Run(command);
+    }
+
+    /// <summary>Past the splash and the consent screen, to the menu.</summary>
+    protected static void ToMenu()
+    {
+        Do("wait 3.1", "tap Consent ClickAccept", "wait 0.1");
+    }
+
+    protected static GameObject Find(string path) => PlayerLoop.FindAny(path);
+
+    protected static T Get<T>(string path) => PlayerLoop.FindAny(path).GetComponent<T>();
+}
