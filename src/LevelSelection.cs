@@ -241,14 +241,14 @@ public class LevelSelection : MonoBehaviour
             // Blocks Like and OnHome for two seconds, until gotrue runs.
             go = false;
             Invoke("gotrue", 2);
+            PlayerPrefs.SetString("CurrentButtonName", button.name);
             CurrentButton = GameObject.Find(PlayerPrefs.GetString("CurrentButtonName"));
             Debug.Log("CurrentButton" + CurrentButton);
 
             // go was cleared just above, so this branch always runs.
             if (!go)
             {
-                // "CurrentButtonName" must name an existing object; otherwise Find returns null
-                // and unlock fails reading its name.
+                // "CurrentButtonName" holds the picked button's name, stored above.
                 CurrentButton = GameObject.Find(PlayerPrefs.GetString("CurrentButtonName"));
 
                 CurrentSelectedLevelButton = CurrentButton;
