@@ -18,6 +18,11 @@ namespace UnityEngine
             return !ReferenceEquals(obj, null) && !obj.destroyed;
         }
 
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
         /// <summary>Copies a game object with its children and components; the copy wakes at once.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
