@@ -89,7 +89,10 @@ public static class Scenes
     static UILabel[] StoreLabels(GameObject parent)
     {
         var names = new[] { "Car1", "Car2", "Car3", "Car4", "Car5", "HeartsOffer", "WeatherOffer", "HeartsState", "WeatherState" };
-        return names.Select(name => Make<UILabel>(name, parent)).ToArray();
+        var labels = names.Select(name => Make<UILabel>(name, parent)).ToArray();
+        foreach (var label in labels)
+            label.text = "Watch ad";
+        return labels;
     }
 
     /// <summary>A hidden rating panel with its stars named "1" to "5".</summary>

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +19,23 @@ public abstract class Play
     {
         foreach (var command in commands)
             Game.Run(command);
+    }
+
+    /// <summary>What the game prints while it runs the commands.</summary>
+    protected static string Printed(params string[] commands)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     /// <summary>Past the splash and the consent screen, to the menu.</summary>
