@@ -44,9 +44,9 @@ public class ScoreCounter  : MonoBehaviour  {
     public static void saveScore()
     {
         string score_2 ;
-        // Time is stored as the float minutes.seconds. Example: 2 minutes 5 seconds parses to 2.5,
-        // which ranks ties oddly.
-        score_2 =( minutes + " : " + seconds);
+        // Time is stored as the float minutes.seconds, the seconds padded to two digits. Example: 2
+        // minutes 5 seconds parses to 2.05, which ranks before 2:40.
+        score_2 =( minutes + " : " + seconds.ToString("00"));
 
 
         // A stored 0 means no record yet. Otherwise the value is overwritten only by a smaller,
