@@ -37,7 +37,7 @@ public class LoadNextLevel : MonoBehaviour {
         }
         else if (ScoreCounter.seconds % 10 == 0)
         {
-            recentScore = "0" + ScoreCounter.minutes + "." + ScoreCounter.seconds;
+            recentScore = "" + ScoreCounter.minutes + "." + ScoreCounter.seconds;
         }
         else if (ScoreCounter.minutes < 10 && ScoreCounter.seconds < 10)
         {
