@@ -504,9 +504,9 @@ public class InGame : MonoBehaviour {
 		if (ScoreCounter.seconds < 10 && ScoreCounter.minutes == 0) {
 			Timer.text = string.Format ("0{0}", float.Parse (ScoreCounter.minutes + ".0" + ScoreCounter.seconds));
 		} else if (ScoreCounter.seconds % 10 == 0 && ScoreCounter.minutes < 10) {
-			Timer.text = string.Format ("0{0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
+			Timer.text = string.Format ("0{0:0.0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
 		} else if (ScoreCounter.seconds % 10 == 0) {
-			Timer.text = string.Format ("{0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
+			Timer.text = string.Format ("{0:0.0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
 		} else if (ScoreCounter.minutes < 10 && ScoreCounter.seconds < 10) {
 			Timer.text = string.Format ("0{0}", float.Parse (ScoreCounter.minutes + ".0" + ScoreCounter.seconds));
 		} else if (ScoreCounter.minutes < 10) {
