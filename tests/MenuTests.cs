@@ -240,6 +240,7 @@ public class LevelSelectionTests : Play
     [Fact]
     public void UnlockedLevelsShowTheirNumberAndStarsAndLockedOnesALock()
     {
+        PlayerPrefs.SetInt("Level1", 0);
         PlayerPrefs.SetInt("StarLevel1", 2);
         PlayerPrefs.SetInt("Level3", 1);
         Enter();

@@ -58,9 +58,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             var transform = target is GameObject go ? go.transform : ((Component)target).transform;
-            while (transform.parent != null)
-                transform = transform.parent;
-            transform.gameObject.kept = true;
+            transform.root.gameObject.kept = true;
         }
     }
 

@@ -112,10 +112,7 @@ namespace UnityEngine
             pendingScene = -1;
             foreach (var go in objects)
             {
-                var root = go.transform;
-                while (root.parent != null)
-                    root = root.parent;
-                if (root.gameObject.kept)
+                if (go.transform.root.gameObject.kept)
                     continue;
                 go.destroyed = true;
                 go.components.ForEach(component => component.destroyed = true);

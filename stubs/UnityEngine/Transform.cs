@@ -23,6 +23,7 @@ namespace UnityEngine
             }
         }
 
+        public Transform root => parent == null ? this : parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
