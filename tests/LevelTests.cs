@@ -365,10 +365,10 @@ public class LevelTests : Play
         var hud = InGame;
         Do("hit Finish Player", $"tap {Hud} OnReview");
         Assert.True(hud.RateObject.activeSelf);
-        Assert.All(hud.Buttons, button => Assert.False(button.GetComponent<Collider>().enabled));
+        Assert.All(Colliders(hud.Buttons), Assert.False);
         Do($"tap {Hud} OnRateDismiss");
         Assert.False(hud.RateObject.activeSelf);
-        Assert.All(hud.Buttons, button => Assert.True(button.GetComponent<Collider>().enabled));
+        Assert.All(Colliders(hud.Buttons), Assert.True);
         Do("tap CameraHUD BuyHearts");
         Assert.True(hud.Screens[5].activeSelf);
         Assert.False(hud.Screens[3].activeSelf);

@@ -53,8 +53,6 @@ public class MenuTests : Play
         labels = Get<SoreMenuController>("GUI").ButtonsTitle;
     }
 
-    static bool[] Colliders(UIButton[] buttons) => buttons.Select(button => button.GetComponent<Collider>().enabled).ToArray();
-
     [Fact]
     public void SettingsLockTheOtherButtonsAndSwitchSoundAndControls()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,9 @@ public abstract class Play
     {
         Do("wait 3.1", "tap Consent ClickAccept", "wait 0.1");
     }
+
+    /// <summary>Whether each button's collider takes taps.</summary>
+    protected static bool[] Colliders(UIButton[] buttons) => buttons.Select(button => button.GetComponent<Collider>().enabled).ToArray();
 
     protected static GameObject Find(string path) => PlayerLoop.FindAny(path);
 
