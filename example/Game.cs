@@ -11,9 +11,12 @@ public static class Game
 {
     static Vector2 lastTouch;
 
-    public static void Boot()
+    /// <summary>Starts at scene 0, with the preferences of prefsFile when one is named, else none.</summary>
+    public static void Boot(string prefsFile = null)
     {
         PlayerLoop.Reset();
+        if (prefsFile != null)
+            PlayerPrefs.Load(prefsFile);
         lastTouch = Vector2.zero;
         PlayerLoop.SceneLoaded = (index, name) => Console.WriteLine("Scene " + index + ": " + name);
         Scenes.Register();

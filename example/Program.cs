@@ -1,7 +1,10 @@
 using System;
+using UnityEngine;
 
-// The game's start: scene 0, then a player's commands from standard input, one a line.
-Game.Boot();
+// The game's start: scene 0 with the preferences kept in the working directory, then a player's
+// commands from standard input, one a line. At the end of the input they are saved, as when the
+// app quits.
+Game.Boot("playerprefs.txt");
 string line;
 while ((line = Console.ReadLine()) != null)
 {
@@ -14,3 +17,4 @@ while ((line = Console.ReadLine()) != null)
         Console.WriteLine("error: " + e.Message);
     }
 }
+PlayerPrefs.Save();

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): the application, time, screen, log, saved
-// preferences (in memory) and resources, written from what the game's scripts call.
+// preferences (in memory, or in a file the host names) and resources, written from what the game's scripts call.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,6 +77,9 @@ namespace UnityEngine
     {
         static Dictionary<string, object> values = new Dictionary<string, object>();
 
+        /// <summary>The file Save writes, one preference a line; none keeps them in memory only.</summary>
+        static string file;
+
         /// <summary>Every saved preference, by key.</summary>
         public static IEnumerable<KeyValuePair<string, object>> All => values.OrderBy(pair => pair.Key, StringComparer.Ordinal);
 
@@ -94,8 +97,23 @@ namespace UnityEngine
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) => values.Remove(key);
 
+        /// <summary>Has Save write to path, and reads back what that file holds, each value as its own type.</summary>
+        public static void Load(string path)
+        {
+            file = path;
+            if (!File.Exists(path))
+                return;
+            foreach (var line in File.ReadAllLines(path))
+            {
+                var parts = line.Split('\t', 3);
+                values[parts[1]] = parts[0] == "int" ? int.Parse(parts[2]) : parts[0] == "float" ? float.Parse(parts[2]) : parts[2];
+            }
+        }
+
         public static void Save()
         {
+            if (file != null)
+                File.WriteAllLines(file, All.Select(pair => (pair.Value is int ? "int" : pair.Value is float ? "float" : "string") + "\t" + pair.Key + "\t" + pair.Value));
         }
     }
 
