@@ -187,7 +187,7 @@ public static class Scenes
         hud.Levelcomplete = complete.AddComponent<LevelCompleteManager>();
         hud.Levelcomplete.TimeLabel = Make<UILabel>("Time", complete);
         hud.Buttons = new[] { "Next", "Review", "Cancel" }.Select(name => Button(name, complete)).ToArray();
-        hud.Screens = new[] { pause, Make("LevelMenu", root), play, complete, Make("PopUpADS", root, false), Make("PopUpADSYesNo", root, false) };
+        hud.Screens = new[] { pause, Make<PauseManager>("LevelMenu", root).gameObject, play, complete, Make("PopUpADS", root, false), Make("PopUpADSYesNo", root, false) };
         hud.QuickRepairObject = Make("QuickRepair", root);
         hud.DeathTimer = Make<UILabel>("DeathTimer", hud.QuickRepairObject);
         hud.QuickRepairLabel = Make<UILabel>("RepairCount", hud.QuickRepairObject);

@@ -319,6 +319,8 @@ public class LevelTests : Play
         Do($"tap {Hud} OnCancle");
         Assert.False(hud.Screens[3].activeSelf);
         Assert.True(hud.Screens[1].activeSelf);
+        Do("tap LevelMenu MainMenu");
+        Assert.Equal((1, 1f), (Application.loadedLevel, Time.timeScale));
     }
 
     [Fact]
