@@ -512,7 +512,7 @@ public class InGame : MonoBehaviour {
 		} else if (ScoreCounter.minutes < 10) {
 			Timer.text = string.Format ("0{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
 		} else {
-			Timer.text = string.Format ("{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
+			Timer.text = string.Format ("{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds.ToString("00")));
 		}
 
 		// Each branch hides the icons above the current count. It spawns LifeParticle only at the

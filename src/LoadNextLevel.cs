@@ -33,11 +33,11 @@ public class LoadNextLevel : MonoBehaviour {
         }
         else if (ScoreCounter.seconds % 10 == 0 && ScoreCounter.minutes < 10)
         {
-            recentScore = "0" + ScoreCounter.minutes + "." + ScoreCounter.seconds + "";
+            recentScore = "0" + ScoreCounter.minutes + "." + ScoreCounter.seconds.ToString("00") + "";
         }
         else if (ScoreCounter.seconds % 10 == 0)
         {
-            recentScore = "" + ScoreCounter.minutes + "." + ScoreCounter.seconds;
+            recentScore = "" + ScoreCounter.minutes + "." + ScoreCounter.seconds.ToString("00");
         }
         else if (ScoreCounter.minutes < 10 && ScoreCounter.seconds < 10)
         {
@@ -50,7 +50,7 @@ public class LoadNextLevel : MonoBehaviour {
         else
         {
 
-            recentScore = "" + ScoreCounter.minutes + "." + ScoreCounter.seconds;
+            recentScore = "" + ScoreCounter.minutes + "." + ScoreCounter.seconds.ToString("00");
         }
 
         ScoreCounter.minutes = 0;

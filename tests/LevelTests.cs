@@ -329,9 +329,12 @@ public class LevelTests : Play
         ToLevel(1);
         Assert.Equal("03.07", FinishAt(3, 7));
         Assert.Equal(1, PlayerPrefs.GetInt("StarLevel1"));
-        Assert.Equal("12.45", FinishAt(12, 45));
-        Assert.Equal("12.40", FinishAt(12, 40));
-        Assert.Equal("01.20", FinishAt(1, 20));
+        ScoreCounter.minutes = 12;
+        Do("wait 4.5");
+        Assert.Equal("12.05", InGame.Timer.text);
+        Assert.Equal("12.05", FinishAt(12, 5));
+        Assert.Equal("12.00", FinishAt(12, 0));
+        Assert.Equal("01.00", FinishAt(1, 0));
         Assert.Equal(2, PlayerPrefs.GetInt("StarLevel1"));
         FinishAt(0, 9);
         Assert.Equal(3, PlayerPrefs.GetInt("StarLevel1"));
