@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): the application, time, screen, log, saved
-// preferences (in memory, or in a file the host names) and resources, written from what the game's scripts call.
+// preferences (in memory, or in a file the host names) and resources, written from what the
+// game's scripts call.
 using System;
 using System.Collections.Generic;
 using System.IO;
