@@ -48,13 +48,9 @@ public class CarControlScript : MonoBehaviour
             GetComponent<Rigidbody>().centerOfMass = new Vector3(GetComponent<Rigidbody>().centerOfMass.x, MassValueEditor, GetComponent<Rigidbody>().centerOfMass.z);
         }
 
+        // With tilt control, 0 by default, InGame's Start hides the Hud's on-screen wheel: the Hud
+        // requested above comes in only at the next frame.
         InputControl = PlayerPrefs.GetInt("Controls",0);
-        // With tilt control, 0 by default, the on-screen wheel is disabled. GameObject.Find needs
-        // the Hud scene's "Steering" object to be active and findable at this point.
-        if (InputControl == 0)
-        {
-            GameObject.Find ("Steering").SetActive (false);
-		}
     }
     
 	void Update ()

@@ -458,6 +458,10 @@ public class InGame : MonoBehaviour {
 		if (PlayerPrefs.GetInt("Weather") == 1) {
 			WeatherButton.SetActive(true);
 		}
+		// With tilt control, 0 by default, the on-screen wheel is disabled.
+		if (PlayerPrefs.GetInt("Controls",0) == 0) {
+			GameObject.Find ("Steering").SetActive (false);
+		}
 		// Controls is static and is reassigned on every load. The pause, repair and finish paths
 		// all toggle it.
 		Controls=GameObject.Find("Controls");

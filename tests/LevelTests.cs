@@ -33,7 +33,7 @@ public class LevelTests : Play
         ScoreCounter.seconds = seconds;
         Do("hit Finish Player");
         string score = LoadNextLevel.recentScore;
-        Do($"tap {Hud} PauseAction", "tap Pause Restart");
+        Do($"tap {Hud} PauseAction", "tap Pause Restart", "wait 0.1");
         return score;
     }
 
@@ -102,7 +102,7 @@ public class LevelTests : Play
         Do("key A");
         Assert.True(orbit.enabled);
         Assert.False(follow.enabled);
-        Do("key A", $"tap {Hud} PauseAction", "tap Pause Restart");
+        Do("key A", $"tap {Hud} PauseAction", "tap Pause Restart", "wait 0.1");
         follow = Get<FollowObject>("Camera");
         Assert.True(follow.enabled);
         Assert.False(Get<TouchLogic>("Camera").enabled);

@@ -30,10 +30,10 @@ namespace UnityEngine
             PlayerLoop.Request(PlayerLoop.IndexOf(name));
         }
 
-        /// <summary>Lays out and wakes the scene at once, destroying nothing.</summary>
+        /// <summary>Takes effect at the next frame, as LoadLevel does, and destroys nothing.</summary>
         public static void LoadLevelAdditive(string name)
         {
-            PlayerLoop.LoadAdditive(name);
+            PlayerLoop.RequestAdditive(name);
         }
 
         public static void OpenURL(string url)

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static int pendingScene = -1;
+        static string pendingAdditive;
         static int building;
         static int frame;
 
@@ -61,11 +62,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: a pending scene load, then Start, Update, due Invokes and coroutines,
+        /// One frame: a pending additive load, a pending scene load, then Start, Update, due Invokes and coroutines,
         /// LateUpdate, OnGUI and the end of the frame, each pass in creation order.
         /// </summary>
         public static void Frame(float seconds = 1f / 30f)
         {
+            if (pendingAdditive != null)
+                LoadAdditive();
             if (pendingScene >= 0)
                 Load();
             Time.deltaTime = seconds * Time.timeScale;
@@ -125,8 +128,17 @@ namespace UnityEngine
             Build(scenes[index].Value);
         }
 
-        internal static void LoadAdditive(string name)
+        internal static void RequestAdditive(string name)
         {
+            IndexOf(name);
+            pendingAdditive = name;
+        }
+
+        /// <summary>Lays out and wakes the pending additive scene, destroying nothing.</summary>
+        static void LoadAdditive()
+        {
+            string name = pendingAdditive;
+            pendingAdditive = null;
             Build(scenes[IndexOf(name)].Value);
         }
 
