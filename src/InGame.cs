@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using System.Collections;
@@ -502,21 +503,22 @@ public class InGame : MonoBehaviour {
 			CameraAction ();
 		}
 
-		// The time is built as the string "minutes.seconds" and parsed as a float. Seconds below
-		// 10 get a "0" inserted so that 1:05 becomes 1.05 rather than 1.5. Minutes below 10 get a
-		// leading "0". For example, 0:07 gives 0.07 and displays "00.07".
+		// The time is built as the string "minutes.seconds", parsed as a float and shown with a dot
+		// whatever the device's locale. Seconds below 10 get a "0" inserted so that 1:05 becomes
+		// 1.05 rather than 1.5. Minutes below 10 get a leading "0". For example, 0:07 gives 0.07 and
+		// displays "00.07".
 		if (ScoreCounter.seconds < 10 && ScoreCounter.minutes == 0) {
-			Timer.text = string.Format ("0{0}", float.Parse (ScoreCounter.minutes + ".0" + ScoreCounter.seconds));
+			Timer.text = string.Format (CultureInfo.InvariantCulture, "0{0}", float.Parse (ScoreCounter.minutes + ".0" + ScoreCounter.seconds, CultureInfo.InvariantCulture));
 		} else if (ScoreCounter.seconds % 10 == 0 && ScoreCounter.minutes < 10) {
-			Timer.text = string.Format ("0{0:0.0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
+			Timer.text = string.Format (CultureInfo.InvariantCulture, "0{0:0.0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds, CultureInfo.InvariantCulture));
 		} else if (ScoreCounter.seconds % 10 == 0) {
-			Timer.text = string.Format ("{0:0.0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
+			Timer.text = string.Format (CultureInfo.InvariantCulture, "{0:0.0}0", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds, CultureInfo.InvariantCulture));
 		} else if (ScoreCounter.minutes < 10 && ScoreCounter.seconds < 10) {
-			Timer.text = string.Format ("0{0}", float.Parse (ScoreCounter.minutes + ".0" + ScoreCounter.seconds));
+			Timer.text = string.Format (CultureInfo.InvariantCulture, "0{0}", float.Parse (ScoreCounter.minutes + ".0" + ScoreCounter.seconds, CultureInfo.InvariantCulture));
 		} else if (ScoreCounter.minutes < 10) {
-			Timer.text = string.Format ("0{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds));
+			Timer.text = string.Format (CultureInfo.InvariantCulture, "0{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds, CultureInfo.InvariantCulture));
 		} else {
-			Timer.text = string.Format ("{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds.ToString("00")));
+			Timer.text = string.Format (CultureInfo.InvariantCulture, "{0}", float.Parse (ScoreCounter.minutes + "." + ScoreCounter.seconds.ToString("00"), CultureInfo.InvariantCulture));
 		}
 
 		// Each branch hides the icons above the current count. It spawns LifeParticle only at the

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class ScoreCounter  : MonoBehaviour  {
@@ -53,13 +54,13 @@ public class ScoreCounter  : MonoBehaviour  {
         // faster time.
         if (PlayerPrefs.GetFloat("Level "+Application.loadedLevel) == 0)
         {
-            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", ".")));                       
+            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", "."), CultureInfo.InvariantCulture));                       
             PlayerPrefs.Save();
         }
-        else if (PlayerPrefs.GetFloat("Level " + Application.loadedLevel) > float.Parse(score_2.Replace(" : ", ".")))
+        else if (PlayerPrefs.GetFloat("Level " + Application.loadedLevel) > float.Parse(score_2.Replace(" : ", "."), CultureInfo.InvariantCulture))
         {
             PlayerPrefs.DeleteKey("Level " + Application.loadedLevel);
-            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", ".")));
+            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", "."), CultureInfo.InvariantCulture));
             
             PlayerPrefs.Save();
         }

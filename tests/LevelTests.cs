@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -35,6 +37,20 @@ public class LevelTests : Play
         string score = LoadNextLevel.recentScore;
         Do($"tap {Hud} PauseAction", "tap Pause Restart", "wait 0.1");
         return score;
+    }
+
+    /// <summary>Runs the action as on a device whose decimal separator is a comma.</summary>
+    static void OnACommaLocale(Action action)
+    {
+        CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = ",", NumberGroupSeparator = "." } };
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
     }
 
     [Fact]
@@ -82,6 +98,8 @@ public class LevelTests : Play
         Do("wait 4.5");
         Assert.Equal("01.05", InGame.Timer.text);
         Do("wait 25");
+        Assert.Equal("01.30", InGame.Timer.text);
+        OnACommaLocale(() => PlayerLoop.Frame());
         Assert.Equal("01.30", InGame.Timer.text);
     }
 
@@ -351,6 +369,10 @@ public class LevelTests : Play
         Assert.Equal(2.05f, PlayerPrefs.GetFloat("Level 2"));
         FinishAt(2, 40);
         Assert.Equal(2.05f, PlayerPrefs.GetFloat("Level 2"));
+        ScoreCounter.minutes = 2;
+        ScoreCounter.seconds = 1;
+        OnACommaLocale(() => Do("hit Finish Player"));
+        Assert.Equal(2.01f, PlayerPrefs.GetFloat("Level 2"));
     }
 
     [Fact]
