@@ -49,11 +49,11 @@ public class TouchLogic : MonoBehaviour
         // reversed.
         if (dot < 0.0f)
         {
-            xsign = -2;
+            xsign = -1;
         }
         else
         {
-            xsign = +2;
+            xsign = +1;
         }
 
         foreach (Touch touch in Input.touches)

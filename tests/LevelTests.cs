@@ -436,7 +436,7 @@ public class LevelTests : Play
         float yaw = camera.eulerAngles.y;
         Do("touch 500 400 Began", "touch 520 430 Moved");
         Assert.Equal(20, camera.eulerAngles.x, 2);
-        Assert.Equal(Mathf.Repeat(yaw - 40, 360), camera.eulerAngles.y, 2);
+        Assert.Equal(Mathf.Repeat(yaw - 20, 360), camera.eulerAngles.y, 2);
         Assert.Equal(new Vector2(1.2f, 10).magnitude, camera.position.magnitude, 3);
     }
 
