@@ -145,7 +145,10 @@ public static class Scenes
         car.RearRightWheel = Wheel(player, "RearRight", 0.8f, -1.3f);
         var camera = Make("Camera");
         camera.AddComponent<AudioSource>();
-        camera.AddComponent<FollowObject>().target = player.transform;
+        var follow = camera.AddComponent<FollowObject>();
+        follow.target = player.transform;
+        // The orbit view is the first one; InGame's Start, a frame later with the Hud, picks the view.
+        follow.enabled = false;
         camera.AddComponent<TouchLogic>().target = player.transform;
         var finish = Make("Finish");
         finish.transform.position = new Vector3(0, 0, 60);
