@@ -42,6 +42,7 @@ public class LevelTests : Play
     /// <summary>Runs the action as on a device whose decimal separator is a comma.</summary>
     static void OnACommaLocale(Action action)
     {
+        var culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = ",", NumberGroupSeparator = "." } };
         try
         {
@@ -49,7 +50,7 @@ public class LevelTests : Play
         }
         finally
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = culture;
         }
     }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static int pendingScene = -1;
-        static string pendingAdditive;
+        static int pendingAdditive = -1;
         static int building;
         static int frame;
 
@@ -62,12 +62,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: a pending additive load, a pending scene load, then Start, Update, due Invokes and coroutines,
-        /// LateUpdate, OnGUI and the end of the frame, each pass in creation order.
+        /// One frame: a pending additive load, a pending scene load, then Start, Update, due Invokes
+        /// and coroutines, LateUpdate, OnGUI and the end of the frame, each pass in creation order.
         /// </summary>
         public static void Frame(float seconds = 1f / 30f)
         {
-            if (pendingAdditive != null)
+            if (pendingAdditive >= 0)
                 LoadAdditive();
             if (pendingScene >= 0)
                 Load();
@@ -130,16 +130,15 @@ namespace UnityEngine
 
         internal static void RequestAdditive(string name)
         {
-            IndexOf(name);
-            pendingAdditive = name;
+            pendingAdditive = IndexOf(name);
         }
 
         /// <summary>Lays out and wakes the pending additive scene, destroying nothing.</summary>
         static void LoadAdditive()
         {
-            string name = pendingAdditive;
-            pendingAdditive = null;
-            Build(scenes[IndexOf(name)].Value);
+            int index = pendingAdditive;
+            pendingAdditive = -1;
+            Build(scenes[index].Value);
         }
 
         /// <summary>Runs layout, then wakes what it made in creation order, once all of it exists.</summary>
