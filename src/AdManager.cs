@@ -43,12 +43,19 @@ public class AdManager : MonoBehaviour, IBannerAdListener, IInterstitialAdListen
     {
 
     }
+    static AdManager kept;
     void Awake()
     {
-        // Only the scene 0 instance is kept across scene loads. Instances placed in other scenes
-        // are destroyed with their scene.
+        // Only the latest scene 0 instance is kept across scene loads: the one kept from an earlier
+        // visit to scene 0 is destroyed. Instances placed in other scenes are destroyed with their
+        // scene.
         if (Application.loadedLevel == 0)
         {
+            if (kept != null)
+            {
+                Destroy(kept.gameObject);
+            }
+            kept = this;
             DontDestroyOnLoad(this.transform.gameObject);
         }
     }

@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        /// <summary>False for null and for objects destroyed by a scene load.</summary>
+        /// <summary>False for null and for destroyed objects.</summary>
         public static implicit operator bool(Object obj)
         {
             return !ReferenceEquals(obj, null) && !obj.destroyed;
@@ -52,6 +52,12 @@ namespace UnityEngine
             foreach (Transform child in original.transform)
                 Copy(child.gameObject, copy.transform);
             return copy;
+        }
+
+        /// <summary>Destroys a game object, with all under it, at the end of the frame.</summary>
+        public static void Destroy(Object obj)
+        {
+            PlayerLoop.Destroy((GameObject)obj);
         }
 
         /// <summary>Keeps the object's root, and all under it, through later scene loads.</summary>

@@ -19,6 +19,7 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static int pendingScene = -1;
         static int pendingAdditive = -1;
+        static List<GameObject> destroying = new List<GameObject>();
         static int building;
         static int frame;
 
@@ -63,7 +64,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: a pending additive load, a pending scene load, then Start, Update, due Invokes
-        /// and coroutines, LateUpdate, OnGUI and the end of the frame, each pass in creation order.
+        /// and coroutines, LateUpdate, OnGUI, the end of the frame and the objects destroyed in it,
+        /// each pass in creation order.
         /// </summary>
         public static void Frame(float seconds = 1f / 30f)
         {
@@ -79,6 +81,9 @@ namespace UnityEngine
             Pass("LateUpdate");
             Pass("OnGUI");
             Resume(true);
+            if (destroying.Count > 0)
+                Remove(Destroying);
+            destroying.Clear();
             Input.keysDown.Clear();
             frame++;
         }
@@ -113,19 +118,39 @@ namespace UnityEngine
         {
             int index = pendingScene;
             pendingScene = -1;
-            foreach (var go in objects)
+            Remove(go => !go.transform.root.gameObject.kept);
+            Application.loadedLevel = index;
+            SceneLoaded?.Invoke(index, scenes[index].Key);
+            Build(scenes[index].Value);
+        }
+
+        /// <summary>Destroys the objects that match, with their components and coroutines.</summary>
+        static void Remove(Predicate<GameObject> match)
+        {
+            foreach (var go in objects.Where(go => match(go)))
             {
-                if (go.transform.root.gameObject.kept)
-                    continue;
                 go.destroyed = true;
                 go.components.ForEach(component => component.destroyed = true);
             }
             objects.RemoveAll(go => go.destroyed);
             behaviours.RemoveAll(behaviour => behaviour.destroyed);
             coroutines.RemoveAll(coroutine => coroutine.owner.destroyed);
-            Application.loadedLevel = index;
-            SceneLoaded?.Invoke(index, scenes[index].Key);
-            Build(scenes[index].Value);
+        }
+
+        /// <summary>Destroys the object, with all under it, at the end of the frame.</summary>
+        internal static void Destroy(GameObject go)
+        {
+            destroying.Add(go);
+        }
+
+        static bool Destroying(GameObject go)
+        {
+            for (var transform = go.transform; transform != null; transform = transform.parent)
+            {
+                if (destroying.Contains(transform.gameObject))
+                    return true;
+            }
+            return false;
         }
 
         internal static void RequestAdditive(string name)
