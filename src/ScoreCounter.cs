@@ -44,23 +44,23 @@ public class ScoreCounter  : MonoBehaviour  {
 
     public static void saveScore()
     {
-        string score_2 ;
+        string score ;
         // Time is stored as the float minutes.seconds, the seconds padded to two digits. Example: 2
         // minutes 5 seconds parses to 2.05, which ranks before 2:40.
-        score_2 =( minutes + " : " + seconds.ToString("00"));
+        score =( minutes + " : " + seconds.ToString("00"));
 
 
         // A stored 0 means no record yet. Otherwise the value is overwritten only by a smaller,
         // faster time.
         if (PlayerPrefs.GetFloat("Level "+Application.loadedLevel) == 0)
         {
-            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", "."), CultureInfo.InvariantCulture));                       
+            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score.Replace(" : ", "."), CultureInfo.InvariantCulture));                       
             PlayerPrefs.Save();
         }
-        else if (PlayerPrefs.GetFloat("Level " + Application.loadedLevel) > float.Parse(score_2.Replace(" : ", "."), CultureInfo.InvariantCulture))
+        else if (PlayerPrefs.GetFloat("Level " + Application.loadedLevel) > float.Parse(score.Replace(" : ", "."), CultureInfo.InvariantCulture))
         {
             PlayerPrefs.DeleteKey("Level " + Application.loadedLevel);
-            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score_2.Replace(" : ", "."), CultureInfo.InvariantCulture));
+            PlayerPrefs.SetFloat("Level " + Application.loadedLevel, float.Parse(score.Replace(" : ", "."), CultureInfo.InvariantCulture));
             
             PlayerPrefs.Save();
         }
