@@ -261,7 +261,7 @@ public class AdManager : MonoBehaviour, IBannerAdListener, IInterstitialAdListen
         // finished video always unlocks a level.
         if (Application.loadedLevel == 1)
         {
-            GameObject.FindWithTag("UI Root (2D)").GetComponent<LevelSelection>().levelLockFlag[GameObject.FindWithTag("UI Root (2D)").GetComponent<LevelSelection>().a] = 1;
+            GameObject.FindWithTag("UI Root (2D)").GetComponent<LevelSelection>().levelLockFlag[GameObject.FindWithTag("UI Root (2D)").GetComponent<LevelSelection>().selectedLevel] = 1;
             // The selected button's name must parse as an integer, and the level after it is
             // unlocked. For example, button "4" sets "Level5" to 1.
             int currentlevelToOpen = int.Parse((GameObject.Find("UI Root (2D)").GetComponent<LevelSelection>().CurrentSelectedLevelButton).name) + 1;

@@ -20,7 +20,7 @@ public class LevelSelection : MonoBehaviour
     private int[] levelStars;
     public int[] levelLockFlag;
     private int levelUnlocker;
-    public int a;
+    public int selectedLevel;
     private bool chartBoostInitialized;
     private bool completed;
     private bool AdSeen;
@@ -215,16 +215,16 @@ public class LevelSelection : MonoBehaviour
     private void SelectLevel(GameObject button)
     {
         // Zero-based level index, taken from the name set in DrawLevelButtons.
-        a = int.Parse(button.name);
+        selectedLevel = int.Parse(button.name);
         Debug.Log(DateTime.Now);
-        if (levelLockFlag[a] == 1)
+        if (levelLockFlag[selectedLevel] == 1)
         {
 
 
 
-            // Gameplay scenes start at build index 2, so a = 0 loads scene 2. Index 0 is home and
-            // index 1 is the main menu.
-            Application.LoadLevel(a + 2);
+            // Gameplay scenes start at build index 2, so selectedLevel = 0 loads scene 2. Index 0 is
+            // home and index 1 is the main menu.
+            Application.LoadLevel(selectedLevel + 2);
 
         }
         else
