@@ -16,7 +16,7 @@ public class SoreMenuController : MonoBehaviour
 
 	private void Awake()
 	{
-		int clothesValue = PlayerPrefs.GetInt ("QuickRepair");
+		int QuickRepairCount = PlayerPrefs.GetInt ("QuickRepair");
 	}
 
 	private void Start () {
