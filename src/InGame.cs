@@ -534,7 +534,7 @@ public class InGame : MonoBehaviour {
 
 				for (int i=0; i<lifes.Length; i++) {
 						if (i == 4) {
-							GameObject x = (GameObject)Instantiate (LifeParticle , lifes [i].transform.position, transform.rotation);
+							Instantiate (LifeParticle , lifes [i].transform.position, transform.rotation);
 							lifes [i].SetActive (false);
 						} else {
 							lifes [i].SetActive (true);
@@ -544,7 +544,7 @@ public class InGame : MonoBehaviour {
 				for (int i=0; i<lifes.Length; i++) {
 
 						if (i == 3) {
-							GameObject x = (GameObject)Instantiate (LifeParticle , lifes [i].transform.position, transform.rotation);
+							Instantiate (LifeParticle , lifes [i].transform.position, transform.rotation);
 							lifes [i].SetActive (false);
 						} else if (i == 4) {
 							lifes [i].SetActive (false);
@@ -556,7 +556,7 @@ public class InGame : MonoBehaviour {
 				for (int i=0; i<lifes.Length; i++) {
 					
 						if (i == 2) {
-							GameObject x = (GameObject)Instantiate (LifeParticle , lifes [i].transform.position, transform.rotation);
+							Instantiate (LifeParticle , lifes [i].transform.position, transform.rotation);
 							lifes [i].SetActive (false);
 						} else if (i == 3 || i == 4) {
 							lifes [i].SetActive (false);
@@ -565,7 +565,7 @@ public class InGame : MonoBehaviour {
 						}
 				}
 			} else if (HealthScript.Lifes == 1) {
-					GameObject x = (GameObject)Instantiate (LifeParticle, lifes [1].transform.position, lifes [1].transform.rotation);
+					Instantiate (LifeParticle, lifes [1].transform.position, lifes [1].transform.rotation);
 				for (int i=0; i<lifes.Length; i++) {
 					if (i == 2  || i == 3 || i == 4 || i==1) {
 						lifes [i].SetActive (false);
@@ -575,7 +575,7 @@ public class InGame : MonoBehaviour {
 				}
 			} else if (HealthScript.Lifes == 0) {
 					// At zero lives every icon is hidden and the repair offer opens.
-					GameObject x = (GameObject)Instantiate (LifeParticle, lifes [0].transform.position, lifes [0].transform.rotation);
+					Instantiate (LifeParticle, lifes [0].transform.position, lifes [0].transform.rotation);
 				for (int i=0; i<lifes.Length; i++) {
 					lifes [i].SetActive (false);
 				}
