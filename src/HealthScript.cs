@@ -26,7 +26,7 @@ public class HealthScript : MonoBehaviour
     {
         // NextCollision debounces hits. It ignores further Damage hits for 0.5 seconds so one
         // crash costs only one life.
-        if (collision.gameObject.gameObject.tag == "Damage" && NextCollision == false)
+        if (collision.gameObject.tag == "Damage" && NextCollision == false)
         {
             NextCollision = true;
         
@@ -46,7 +46,7 @@ public class HealthScript : MonoBehaviour
 
             StartCoroutine(DelayToLoad());
         }
-        else if (collision.gameObject.gameObject.tag == "Snow")
+        else if (collision.gameObject.tag == "Snow")
         {
             // Hitting snow freezes the car until the quick repair sets QuickRepairCar.
             transform.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
