@@ -466,8 +466,7 @@ public class InGame : MonoBehaviour {
 		// Controls is static and is reassigned on every load. The pause, repair and finish paths
 		// all toggle it.
 		Controls=GameObject.Find("Controls");
-		GameObject c=GameObject.Find("Camera");
-		carfollow=c.GetComponent<FollowObject>();
+		carfollow=GameObject.Find("Camera").GetComponent<FollowObject>();
 		// Must come after carfollow is assigned, because SetcameraAngle writes to it.
 		SetcameraAngle ();
 		// Only 5+ and exactly 3 lives are drawn here. Any other count leaves the icons as the
