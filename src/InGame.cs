@@ -23,7 +23,7 @@ public class InGame : MonoBehaviour {
 	/// Camera view index. 0 is orbit, 1 is near follow and 2 is high follow. It is static, so the
 	/// chosen view survives a level reload and Start reapplies it.
 	/// </summary>
-	public static int On;
+	public static int CameraView;
 	FollowObject carfollow;
 	public GameObject LifeParticle;
 	public GameObject QuickRepairObject;
@@ -58,14 +58,14 @@ public class InGame : MonoBehaviour {
 
 
 	/// <summary>
-	/// Applies the view in On using per-level distance and height. The level number is
+	/// Applies the view in CameraView using per-level distance and height. The level number is
 	/// Application.loadedLevel - 1, and any level not listed uses the default case. The tables must
 	/// stay identical to the ones in CameraAction, or pressing A will change the framing on the
 	/// same view.
 	/// </summary>
 	void SetcameraAngle()
 	{
-		if(On==1){
+		if(CameraView==1){
 			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = false;
 			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			switch (Application.loadedLevel-1) {
@@ -216,7 +216,7 @@ public class InGame : MonoBehaviour {
 				break;
 			}
 		}
-		else if(On == 2){
+		else if(CameraView == 2){
 			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = false;
 			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			
@@ -362,12 +362,12 @@ public class InGame : MonoBehaviour {
 				break;
 			}
 		}
-		else if(On==0){
+		else if(CameraView==0){
 			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = false;
 			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = true;
-			// Keeps On at 0. Any value other than 0, 1 or 2 matches no branch and leaves the
-			// camera components unchanged.
-			On=0;
+			// Keeps CameraView at 0. Any value other than 0, 1 or 2 matches no branch and leaves
+			// the camera components unchanged.
+			CameraView=0;
 		}
 	}
 
@@ -686,14 +686,14 @@ public class InGame : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Steps On through 1, 2 and 3 on each call. The value 3 switches to orbit and wraps On to 0,
-	/// so the cycle is follow, high follow, orbit.
+	/// Steps CameraView through 1, 2 and 3 on each call. The value 3 switches to orbit and wraps
+	/// CameraView to 0, so the cycle is follow, high follow, orbit.
 	/// </summary>
 	void CameraAction()
 	{
-		On=On+1;
+		CameraView=CameraView+1;
 		
-		if(On==1){
+		if(CameraView==1){
 			switch (Application.loadedLevel-1) {
 			case 1:
 				carfollow.distance=9;
@@ -845,7 +845,7 @@ public class InGame : MonoBehaviour {
 			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			
 		}
-		else if(On == 2){
+		else if(CameraView == 2){
 			
 			switch (Application.loadedLevel-1) {
 			case 1:
@@ -992,10 +992,10 @@ public class InGame : MonoBehaviour {
 			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = true;
 			
 		}
-		else if(On == 3){
+		else if(CameraView == 3){
 			GameObject.Find ("Camera").GetComponent<FollowObject> ().enabled = false;
 			GameObject.Find ("Camera").GetComponent<TouchLogic> ().enabled = true;
-			On=0;
+			CameraView=0;
 		}
 	}
 
