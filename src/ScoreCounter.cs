@@ -5,7 +5,7 @@ public class ScoreCounter  : MonoBehaviour  {
 
     static float startTime;
 
-    public static float highestScore =0 ;
+    public static float elapsedTime =0 ;
 
     public static float seconds ;
    public  static int minutes ;
@@ -21,11 +21,11 @@ public class ScoreCounter  : MonoBehaviour  {
 
     void Update()
     {
-        highestScore = -(startTime - Time.time);
+        elapsedTime = -(startTime - Time.time);
 
         // Ceil makes any partial second count as a full one. At 60, minutes rolls over and the
         // base resets.
-        seconds = Mathf.Ceil(highestScore);
+        seconds = Mathf.Ceil(elapsedTime);
 
         if (seconds == 60)
         {
