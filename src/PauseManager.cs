@@ -23,8 +23,7 @@ public class PauseManager : MonoBehaviour {
 	void Restart(){
 		Time.timeScale = 1f;
 		this.gameObject.SetActive (false);
-		int level = Application.loadedLevel;
-		Application.LoadLevel (level);
+		Application.LoadLevel (Application.loadedLevel);
 		// The field is static and survives the reload, so it is cleared here.
 		ScoreCounter.minutes = 0;
 	}
