@@ -44,7 +44,7 @@ public class HealthScript : MonoBehaviour
                 ScoreCounter.seconds = 0;
             }
 
-            StartCoroutine(DelayToLoad());
+            StartCoroutine(ClearNextCollision());
         }
         else if (collision.gameObject.tag == "Snow")
         {
@@ -57,11 +57,11 @@ public class HealthScript : MonoBehaviour
         }
     }
 
-    IEnumerator DelayToLoad()
+    IEnumerator ClearNextCollision()
     {        
         yield return new WaitForSeconds(0.5f);
         NextCollision = false;
-        StopCoroutine("DelayToLoad");
+        StopCoroutine("ClearNextCollision");
         
     }
 
